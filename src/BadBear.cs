@@ -65,6 +65,7 @@ public class BadBear : MonoBehaviour
         // Hero input is switched on only once the transform ends, so the fight cannot start early.
         RudeBear.Bear.GetComponent<RudeBear>().inputallowed=true;
         RudeBear.Bear.GetComponent<RudeBear>().superinputallowed=true;
+        Camera.main.GetComponent<Camerapan>().mod=2;
         yield return new WaitForSeconds(2.2f);
         thing=2;
         timez=Time.time;
