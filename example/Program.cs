@@ -10,6 +10,11 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        if (args.Length != 1)
+        {
+            Console.WriteLine("usage: dotnet run --project example -- SERVER_URL (the game server stand-in's address)");
+            return;
+        }
         Host.Reset();
         GameObject corpse = new GameObject("Corpse");
         corpse.tag = "Corpse";
@@ -61,7 +66,7 @@ public static class Program
         display.Gate = Place(new GameObject("Gate"), 45, -6);
 
         Manager manager = new GameObject("Manager").AddComponent<Manager>();
-        manager.url = args.Length > 0 ? args[0] : "http://127.0.0.1:8080/";
+        manager.url = args[0];
         manager.corpse = corpse;
 
         Dictionary<TextMesh, string> shown = new Dictionary<TextMesh, string>();
