@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The fairy's other side. It sits disabled on the fairy until Fairy.Cutscene(1) enables it; it then
-/// starts the fairy's talk, and after the last line it hunts the hero down.
+/// starts the fairy's talk, and after the last line it hunts the hero down. The first kill ends the
+/// hunt and the betrayal scene: the fairy stays where it struck and the camera follows the hero alone.
 /// </summary>
 public class Psychofairy : MonoBehaviour {
     public GameObject Text;
@@ -24,10 +25,12 @@ public class Psychofairy : MonoBehaviour {
     }
     void FixedUpdate () {
         if (killing) {
-            // Closes 5% of the gap to the hero each step and fries him within 1 unit.
+            // Closes 5% of the gap to the hero each step and fries him within 1 unit, once.
             transform.position += (RudeBear.Bear.transform.position - transform.position) * .05f;
             if (Vector2.Distance(transform.position, RudeBear.Bear.transform.position) < 1) {
                 RudeBear.Bear.GetComponent<RudeBear>().Fry();
+                killing = false;
+                Camera.main.GetComponent<Camerapan>().fairycutscene = false;
             }
         }
     }

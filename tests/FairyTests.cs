@@ -75,6 +75,14 @@ public class FairyTests : SceneTest
         Assert.False(fairy.enabled);
         Assert.Contains(Host.objects, go => go.name == "Corpse(Clone)" && go.transform.position.x == 180);
         Assert.Equal(170, hero.transform.position.x);
+        Assert.False(camera.GetComponent<Camerapan>().fairycutscene);
+        Input.SetAxis("Horizontal", -1);
+        Host.Run(2);
+        Input.SetAxis("Horizontal", 0);
+        Host.Run(2);
+        Assert.Equal(1, Count("Corpse(Clone)"));
+        Assert.Equal(150, hero.transform.position.x, 0);
+        Assert.Equal(hero.transform.position.x, camera.transform.position.x, 0);
     }
 
     [Fact]
