@@ -16,10 +16,9 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         Vector3[] positions = new Vector3[2];
-        internal float startWidth, endWidth;
         public void SetVertexCount(int count) { positions = new Vector3[count]; }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+        public void SetWidth(float start, float end) { }
         public Vector3 GetPosition(int index) { return positions[index]; }
     }
 

@@ -29,7 +29,6 @@ namespace UnityEngine
             Clear();
             steps = 0;
             levelBuilder = null;
-            Application.loadedLevel = 0;
             Input.Reset();
         }
 
@@ -73,7 +72,6 @@ namespace UnityEngine
             {
                 int level = levelToLoad;
                 Clear();
-                Application.loadedLevel = level;
                 if (levelBuilder != null) levelBuilder(level);
             }
         }
@@ -290,7 +288,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static int loadedLevel { get; internal set; }
         /// <summary>At the end of the step, destroys the scene and calls the host's builder for the level.</summary>
         public static void LoadLevel(int level) { Host.LoadLevel(level); }
     }
