@@ -39,6 +39,7 @@ public class SpikeTrigger : MonoBehaviour {
 		if (timestarted < Time.time - 1 && on) {
 
 			Firewall.GetComponent<Firestuff>().activez = false;
+			Firewall.GetComponent<Firestuff>().StopAllCoroutines();
 			on = false;
 		}
 		

@@ -68,8 +68,8 @@ public class SpinningDeathLaser : MonoBehaviour {
 				}
 
 
-				// On a miss, Hit.point is the default point, so the beam's far end is drawn there.
-				child.GetComponent<LineRenderer>().SetPosition(1, Hit.point);
+				// On a miss, the beam's far end is drawn at the end of the ray's 100-unit range.
+				child.GetComponent<LineRenderer>().SetPosition(1, Hit.collider != null ? (Vector3)Hit.point : child.position + (child.position - transform.position).normalized * 100);
 
 			}
 

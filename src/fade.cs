@@ -20,7 +20,7 @@ public class fade : MonoBehaviour {
 		if (go) {
 			// Adds 1/255 alpha per fixed step; reaching full alpha reloads scene 0.
 			guiTexture.color=guiTexture.color+new Color32(0,0,0,1);
-			if (guiTexture.color.a==1) {
+			if (guiTexture.color.a>=1) {
 				Application.LoadLevel(0);
 			}
 		}

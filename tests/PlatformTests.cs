@@ -51,6 +51,12 @@ public class PlatformTests : SceneTest
         Assert.Equal(2, shots[0].transform.position.y);
         Assert.Equal(-1.9f, shots[1].transform.position.y);
         hero.transform.position = new Vector3(0, 20, 0);
+        while (wall.activez) Host.Step();
+        hero.transform.position = new Vector3(0, 0, 0);
+        int before = Count("Fireball(Clone)");
+        Host.Run(1.9f);
+        Assert.Equal(before + 4, Count("Fireball(Clone)"));
+        hero.transform.position = new Vector3(0, 20, 0);
         Host.Run(1.6f);
         int fired = Count("Fireball(Clone)");
         Host.Run(2);
