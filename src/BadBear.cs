@@ -119,9 +119,9 @@ public class BadBear : MonoBehaviour
         {
             // X sways at twice the frequency of y, so the path traces a figure shape of width 60
             // and height 10.
-            float flx=30*Mathf.Cos((Time.time-timez)*2);
-            float fly=5*Mathf.Sin((Time.time-timez)*4);
-            rigidbody2D.velocity=new Vector2(-flx,fly);
+            float swayx=30*Mathf.Cos((Time.time-timez)*2);
+            float swayy=5*Mathf.Sin((Time.time-timez)*4);
+            rigidbody2D.velocity=new Vector2(-swayx,swayy);
         }
         // hp is set to -1000 once, so this death setup runs a single time; later steps fall into
         // the tilt branch below.

@@ -7,9 +7,9 @@ public class Bricks : MonoBehaviour
     void Start()
     {
         // One texture repeat per 4 world units; at scale 10x6 that gives 3x2 after rounding.
-        float flX=transform.lossyScale.x;
-        float flY=transform.lossyScale.y;
-        renderer.material.mainTextureScale=new Vector2(Mathf.Round(flX/4),Mathf.Round(flY/4));
+        float scalex=transform.lossyScale.x;
+        float scaley=transform.lossyScale.y;
+        renderer.material.mainTextureScale=new Vector2(Mathf.Round(scalex/4),Mathf.Round(scaley/4));
     }
 
     void Update()

@@ -42,9 +42,9 @@ public class Button : MonoBehaviour
                 waspushed=true;
                 if (name=="ButtonA")
                 {
-                    foreach (GameObject flAffected in affected)
+                    foreach (GameObject platform in affected)
                     {
-                        flAffected.GetComponent<SpikePlatform>().Toggle();
+                        platform.GetComponent<SpikePlatform>().Toggle();
                     }
                 }
             }
@@ -62,9 +62,9 @@ public class Button : MonoBehaviour
                 waspushed=false;
                 if (name=="ButtonA")
                 {
-                    foreach (GameObject flAffected in affected)
+                    foreach (GameObject platform in affected)
                     {
-                        flAffected.GetComponent<SpikePlatform>().Toggle();
+                        platform.GetComponent<SpikePlatform>().Toggle();
                     }
                 }
             }

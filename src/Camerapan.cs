@@ -23,25 +23,25 @@ public class Camerapan : MonoBehaviour
 
     void FixedUpdate()
     {
-        Vector3 flParameters;
+        Vector3 move;
         if (fairycutscene==true && Fairy.fairy!=null)
         {
-            flParameters=((RudeBear.transform.position+Fairy.fairy.transform.position)/2-transform.position)*0.05f;
+            move=((RudeBear.transform.position+Fairy.fairy.transform.position)/2-transform.position)*0.05f;
         }
         else if (mod==2 && BadBear.badbear!=null)
         {
-            flParameters=((RudeBear.transform.position+BadBear.badbear.transform.position)/2-transform.position)*0.05f*mod;
+            move=((RudeBear.transform.position+BadBear.badbear.transform.position)/2-transform.position)*0.05f*mod;
         }
         else
         {
-            flParameters=(RudeBear.transform.position-transform.position)*0.05f*mod;
+            move=(RudeBear.transform.position-transform.position)*0.05f*mod;
         }
         if (mod==2 && BadBear.badbear!=null)
         {
-            Vector2 flPosition=Camera.main.WorldToViewportPoint(RudeBear.transform.position);
+            Vector2 viewportpos=Camera.main.WorldToViewportPoint(RudeBear.transform.position);
             // Zooms out by 0.5 per step while the hero is in the outer 10% of the view, and
             // shrinks back by 0.2 per step while the size is at least 20.
-            if (flPosition.x<0.1 || flPosition.x>0.9f || flPosition.y<0.1f || flPosition.y>0.9f)
+            if (viewportpos.x<0.1 || viewportpos.x>0.9f || viewportpos.y<0.1f || viewportpos.y>0.9f)
             {
                 desiredsize+=0.5f;
             }
@@ -57,15 +57,15 @@ public class Camerapan : MonoBehaviour
         }
         // The dead zone allows 0.4 of horizontal and 0.15 of vertical offset before panning
         // starts.
-        if (Mathf.Abs(flParameters.x)>0.4f || Mathf.Abs(flParameters.y)>0.15f)
+        if (Mathf.Abs(move.x)>0.4f || Mathf.Abs(move.y)>0.15f)
         {
             pan=true;
         }
         if (pan==true)
         {
-            transform.position+=new Vector3(flParameters.x,flParameters.y,0);
+            transform.position+=new Vector3(move.x,move.y,0);
             // Panning stops only after more than 20 steps in a row with a near-zero offset.
-            if (Mathf.Abs(flParameters.x)<0.05f && Mathf.Abs(flParameters.y)<0.05f)
+            if (Mathf.Abs(move.x)<0.05f && Mathf.Abs(move.y)<0.05f)
             {
                 timer++;
                 if (timer>20)

@@ -11,15 +11,15 @@ public class Darkness : MonoBehaviour
     {
         if (RudeBear.Bear!=null)
         {
-            float flY=RudeBear.Bear.transform.position.y;
+            float height=RudeBear.Bear.transform.position.y;
             // Full light below 181; intensity then fades 0.003 per unit, reaching 0.123 at 260.
-            if (flY<181)
+            if (height<181)
             {
                 GetComponent<Light>().intensity=0.36f;
             }
-            else if (flY<260)
+            else if (height<260)
             {
-                GetComponent<Light>().intensity=0.36f-0.3f*(flY-181)/100;
+                GetComponent<Light>().intensity=0.36f-0.3f*(height-181)/100;
             }
             else
             {

@@ -46,20 +46,20 @@ public class DisplayText : MonoBehaviour
     /// </summary>
     void TryOpenGate()
     {
-        string saveElapsedTime=PlayerPrefs.GetString("Lastopen",string.Empty);
-        bool flOpen=true;
-        if (saveElapsedTime!=string.Empty)
+        string lastopen=PlayerPrefs.GetString("Lastopen",string.Empty);
+        bool open=true;
+        if (lastopen!=string.Empty)
         {
-            DateTime flLastTime=DateTime.Parse(saveElapsedTime);
+            DateTime lasttime=DateTime.Parse(lastopen);
             // With the last open at 12:00:00 UTC and the time now at 12:00:10, 20 seconds remain.
-            secondsremaining=(float)(flLastTime.AddSeconds(waittime)-DateTime.UtcNow).TotalSeconds;
+            secondsremaining=(float)(lasttime.AddSeconds(waittime)-DateTime.UtcNow).TotalSeconds;
             print(Mathf.CeilToInt(secondsremaining)+" seconds remain");
             if (secondsremaining>0)
             {
-                flOpen=false;
+                open=false;
             }
         }
-        if (flOpen==true)
+        if (open==true)
         {
             StartCoroutine(Manager.manager.GetComponent<Manager>().LoadCorpses(this.gameObject));
         }
@@ -113,15 +113,15 @@ public class DisplayText : MonoBehaviour
                 if (Mathf.Abs(RudeBear.Bear.transform.position.x-transform.position.x)<10)
                 {
                     textsequence++;
-                    string[] flLines=new string[7];
-                    flLines[0]="Where've you been, Rude Bear?";
-                    flLines[1]="Oh, hey Rude Bear. I didn't see you leave!";
-                    flLines[2]="Hey Rude Bear, when did you leave the tower?";
-                    flLines[3]="Oh, Rude Bear, you're alright?";
-                    flLines[4]="I'm glad you're okay; I was worried for you!";
-                    flLines[5]="Ah, Rude Bear, we meet again.";
-                    flLines[6]="Hey, Rude Bear. I've been waiting for you!";
-                    StartCoroutine(TypeText(flLines[UnityEngine.Random.Range(0,flLines.Length)]));
+                    string[] lines=new string[7];
+                    lines[0]="Where've you been, Rude Bear?";
+                    lines[1]="Oh, hey Rude Bear. I didn't see you leave!";
+                    lines[2]="Hey Rude Bear, when did you leave the tower?";
+                    lines[3]="Oh, Rude Bear, you're alright?";
+                    lines[4]="I'm glad you're okay; I was worried for you!";
+                    lines[5]="Ah, Rude Bear, we meet again.";
+                    lines[6]="Hey, Rude Bear. I've been waiting for you!";
+                    StartCoroutine(TypeText(lines[UnityEngine.Random.Range(0,lines.Length)]));
                     Text.renderer.enabled=true;
                 }
             }
@@ -130,19 +130,19 @@ public class DisplayText : MonoBehaviour
                 if (Mathf.Abs(RudeBear.Bear.transform.position.x-transform.position.x)<10)
                 {
                     textsequence++;
-                    string[] flLines=new string[11];
-                    flLines[0]="How do you keep doing that?";
-                    flLines[1]="Deja Vu...";
-                    flLines[2]="Is there a secret entrance or something?";
-                    flLines[3]=".. I must've passed out!";
-                    flLines[4]="How did I not notice you?";
-                    flLines[5]="It smells pretty awful in there.";
-                    flLines[6]="There's something different about you.";
-                    flLines[7]="Oh well!";
-                    flLines[8]="Sounds like you're a bit of a wizard yourself.";
-                    flLines[9]="Seriously, how did you get past me?";
-                    flLines[10]="I've seen some strange things today...";
-                    StartCoroutine(TypeText(flLines[UnityEngine.Random.Range(0,flLines.Length)]));
+                    string[] lines=new string[11];
+                    lines[0]="How do you keep doing that?";
+                    lines[1]="Deja Vu...";
+                    lines[2]="Is there a secret entrance or something?";
+                    lines[3]=".. I must've passed out!";
+                    lines[4]="How did I not notice you?";
+                    lines[5]="It smells pretty awful in there.";
+                    lines[6]="There's something different about you.";
+                    lines[7]="Oh well!";
+                    lines[8]="Sounds like you're a bit of a wizard yourself.";
+                    lines[9]="Seriously, how did you get past me?";
+                    lines[10]="I've seen some strange things today...";
+                    StartCoroutine(TypeText(lines[UnityEngine.Random.Range(0,lines.Length)]));
                     Text.renderer.enabled=true;
                 }
                 else
@@ -172,14 +172,14 @@ public class DisplayText : MonoBehaviour
                     }
                     else
                     {
-                        string[] flLines=new string[6];
-                        flLines[0]="I'll open the gate! Good luck!";
-                        flLines[1]="Alright, I'm opening the gate again!";
-                        flLines[2]="Alright, you're good to go! I'll open the gate!";
-                        flLines[3]="I'll open the gate! Godspeed Rude Bear!";
-                        flLines[4]="Opening the gate! I hope everything goes alright!";
-                        flLines[5]="Opening the gate! See you in a bit!";
-                        StartCoroutine(TypeText(flLines[UnityEngine.Random.Range(0,flLines.Length)]));
+                        string[] lines=new string[6];
+                        lines[0]="I'll open the gate! Good luck!";
+                        lines[1]="Alright, I'm opening the gate again!";
+                        lines[2]="Alright, you're good to go! I'll open the gate!";
+                        lines[3]="I'll open the gate! Godspeed Rude Bear!";
+                        lines[4]="Opening the gate! I hope everything goes alright!";
+                        lines[5]="Opening the gate! See you in a bit!";
+                        StartCoroutine(TypeText(lines[UnityEngine.Random.Range(0,lines.Length)]));
                     }
                     Text.renderer.enabled=true;
                 }
@@ -201,9 +201,9 @@ public class DisplayText : MonoBehaviour
                     else if (gameover==true)
                     {
                         textsequence++;
-                        string[] flLines=new string[1];
-                        flLines[0]="The game is over forever now! There was only one wizard to beat!";
-                        StartCoroutine(TypeText(flLines[UnityEngine.Random.Range(0,flLines.Length)]));
+                        string[] lines=new string[1];
+                        lines[0]="The game is over forever now! There was only one wizard to beat!";
+                        StartCoroutine(TypeText(lines[UnityEngine.Random.Range(0,lines.Length)]));
                         Text.renderer.enabled=true;
                     }
                 }

@@ -31,11 +31,11 @@ public class Manager : MonoBehaviour
         {
             foreach (string line in www.text.Split('\n'))
             {
-                string[] flPoint=line.Trim().Split(',');
-                if (flPoint.Length==2)
+                string[] point=line.Trim().Split(',');
+                if (point.Length==2)
                 {
-                    Vector3 flPosition=new Vector3(float.Parse(flPoint[0],CultureInfo.InvariantCulture),float.Parse(flPoint[1],CultureInfo.InvariantCulture),0);
-                    Instantiate(corpse,flPosition,corpse.transform.rotation);
+                    Vector3 position=new Vector3(float.Parse(point[0],CultureInfo.InvariantCulture),float.Parse(point[1],CultureInfo.InvariantCulture),0);
+                    Instantiate(corpse,position,corpse.transform.rotation);
                 }
             }
             caller.GetComponent<DisplayText>().GameLoaded(true);

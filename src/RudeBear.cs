@@ -44,22 +44,22 @@ public class RudeBear : MonoBehaviour
     {
         if (inputallowed)
         {
-            float flX=Input.GetAxis("Horizontal");
-            rigidbody2D.velocity=new Vector2(10*flX,rigidbody2D.velocity.y);
+            float horizontal=Input.GetAxis("Horizontal");
+            rigidbody2D.velocity=new Vector2(10*horizontal,rigidbody2D.velocity.y);
             // Facing stays as it is while he stands still.
-            if (flX>0)
+            if (horizontal>0)
             {
                 rightface=true;
             }
-            else if (flX<0)
+            else if (horizontal<0)
             {
                 rightface=false;
             }
             if (Input.GetAxis("Jump")>0)
             {
                 // He can only jump from the ground: a short ray down, his own layer left out.
-                RaycastHit2D flHit=Physics2D.Raycast(transform.position,new Vector2(0,-1),transform.lossyScale.y/2+0.1f,~(1<<gameObject.layer));
-                if (flHit.collider!=null)
+                RaycastHit2D ground=Physics2D.Raycast(transform.position,new Vector2(0,-1),transform.lossyScale.y/2+0.1f,~(1<<gameObject.layer));
+                if (ground.collider!=null)
                 {
                     rigidbody2D.velocity=new Vector2(rigidbody2D.velocity.x,15);
                 }
