@@ -15,7 +15,7 @@ public class BadBear : MonoBehaviour
     public static GameObject badbear;
     Vector3 initialpos;
     float slerpspeed,timez;
-    int thing;
+    int motion;
     Vector3 desiredpos;
     bool facingright;
     int doingsomething;
@@ -31,7 +31,7 @@ public class BadBear : MonoBehaviour
         transformstarted=false;
         desiredpos=transform.position;
         slerpspeed=0;
-        thing=0;
+        motion=0;
     }
     public void Transformtime()
     {
@@ -59,7 +59,7 @@ public class BadBear : MonoBehaviour
         }
         smoke.GetComponent<ParticleSystem>().enableEmission=true;
         GetComponent<SpriteRenderer>().sprite=floatleft;
-        thing=1;
+        motion=1;
         desiredpos=transform.position+new Vector3(-30,10,0);
         slerpspeed=0.02f;
         // Hero input is switched on only once the transform ends, so the fight cannot start early.
@@ -67,7 +67,7 @@ public class BadBear : MonoBehaviour
         RudeBear.Bear.GetComponent<RudeBear>().superinputallowed=true;
         Camera.main.GetComponent<Camerapan>().mod=2;
         yield return new WaitForSeconds(2.2f);
-        thing=2;
+        motion=2;
         timez=Time.time;
         StartCoroutine(changepos());
     }
@@ -83,13 +83,13 @@ public class BadBear : MonoBehaviour
             Instantiate(crayjectile,transform.position,crayjectile.transform.rotation);
         }
         desiredpos=new Vector3(Random.Range(280,300),Random.Range(460,470),0);
-        thing=1;
+        motion=1;
         yield return new WaitForSeconds(2.2f);
         if (Vector2.Distance(RudeBear.Bear.transform.position,transform.position)>=5)
         {
             Instantiate(crayjectile,transform.position,crayjectile.transform.rotation);
         }
-        thing=2;
+        motion=2;
         StartCoroutine(changepos());
 
     }
@@ -110,12 +110,12 @@ public class BadBear : MonoBehaviour
                 smoke.GetComponent<ParticleSystem>().renderer.material.color=new Color32(30,51,32,255);
             }
         }
-        if (thing==1)
+        if (motion==1)
         {
             doingsomething=0;
             transform.position+=slerpspeed*(desiredpos-transform.position);
         }
-        else if (thing==2)
+        else if (motion==2)
         {
             // X sways at twice the frequency of y, so the path traces a figure shape of width 60
             // and height 10.
@@ -129,7 +129,7 @@ public class BadBear : MonoBehaviour
         {
             hp=-1000;
             RudeBear.Bear.GetComponent<RudeBear>().SaiyanOff();
-            thing=3;
+            motion=3;
             smoke.transform.parent=Manager.manager.transform;
             smoke.GetComponent<ParticleSystem>().startLifetime=1;
             smoke.GetComponent<ParticleSystem>().renderer.material.color=new Color32(30,51,32,255);

@@ -132,11 +132,11 @@ public class Wizard : MonoBehaviour {
 				stage = 4;
 			} else {
 				
-				Vector3 zz = new Vector3 (261.1537f, 342.9156f, 0);
+				Vector3 target = new Vector3 (261.1537f, 342.9156f, 0);
 				// Moves 6% of the remaining gap each step, so the approach slows and the 0.1
 				// threshold ends it.
-				transform.position = transform.position + (zz - transform.position) * .06f;
-				if (Vector2.Distance (zz, transform.position) < .1f) {
+				transform.position = transform.position + (target - transform.position) * .06f;
+				if (Vector2.Distance (target, transform.position) < .1f) {
 					stage = 1;
 					// Starts the taunt sequence once; stage changes here so this runs only one
 					// time.
@@ -162,9 +162,9 @@ public class Wizard : MonoBehaviour {
 					} else {
 						floatingz = true;
 						
-						Vector3 zz = new Vector3 (229.7886f, 360.9014f, 0);
+						Vector3 target = new Vector3 (229.7886f, 360.9014f, 0);
 						// Never changes stage on its own; stage 3 is set from outside.
-						transform.position = transform.position + (zz - transform.position) * .02f;
+						transform.position = transform.position + (target - transform.position) * .02f;
 						Hotspot.GetComponent<LineRenderer> ().enabled = false;
 					}
 				} else
@@ -184,8 +184,8 @@ public class Wizard : MonoBehaviour {
 				if (stage == 4) {
 					Hotspot.GetComponent<LineRenderer> ().enabled = false;
 					
-					Vector3 zz = new Vector3 (337.2621f, 453.5066f, 0);
-					transform.position = transform.position + (zz - transform.position) * .02f;
+					Vector3 target = new Vector3 (337.2621f, 453.5066f, 0);
+					transform.position = transform.position + (target - transform.position) * .02f;
 				}
 				else {
 					if (stage == 5) {
