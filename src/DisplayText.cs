@@ -86,10 +86,8 @@ public class DisplayText : MonoBehaviour
     public IEnumerator TypeText(string Chosenstring)
     {
         Text.GetComponent<TextMesh>().text=string.Empty;
-        int count=0;
         foreach (char letter in Chosenstring.ToCharArray())
         {
-            count++;
             Text.GetComponent<TextMesh>().text+=letter;
             yield return new WaitForSeconds(0.03f);
         }

@@ -44,7 +44,6 @@ public class Evilwater : MonoBehaviour {
     /// </summary>
     void OnTriggerStay2D(Collider2D Hit) {
         if (Hit.rigidbody2D != null) {
-            float Myheight = baseheight;
             float adjust = 1.3f;
             // The hero floats higher than other objects, 2.0 above baseheight against 1.3.
             if (Hit.gameObject == RudeBear.Bear) {
@@ -69,13 +68,8 @@ public class Evilwater : MonoBehaviour {
             // replaces the earlier one.
             velocities [index] = velocity;
             float lifetime = 0.93f + Mathf.Abs(velocity) * 0.07f;
-            // Only the second startSpeed assignment takes effect, since the next line overwrites
-            // this one.
-            splash.GetComponent<ParticleSystem>().startSpeed = 8 + 2 * Mathf.Pow(Mathf.Abs(velocity), 1 / 2f);
             splash.GetComponent<ParticleSystem>().startSpeed = 9 + 2 * Mathf.Pow(Mathf.Abs(velocity), 1 / 2f);
             splash.GetComponent<ParticleSystem>().startLifetime = lifetime;
-            Vector3 pos = new Vector3(xpositions[index], ypositions[index], 0);
-            Quaternion rot = Quaternion.LookRotation(new Vector3(xpositions[Mathf.FloorToInt(xpositions.Length / 2)], baseheight + 8, 0) - pos);
         }
     }
     public void Splish(float xpos, float velocity) {
@@ -87,11 +81,8 @@ public class Evilwater : MonoBehaviour {
             int index = Mathf.RoundToInt((xpositions.Length - 1) * (xpos / (xpositions[xpositions.Length - 1] - xpositions[0])));
             velocities[index] = velocity;
             float lifetime = 0.93f + Mathf.Abs(velocity) * 0.07f;
-            splash.GetComponent<ParticleSystem>().startSpeed = 8 + 2 * Mathf.Pow(Mathf.Abs(velocity), 1 / 2f);
             splash.GetComponent<ParticleSystem>().startSpeed = 9 + 2 * Mathf.Pow(Mathf.Abs(velocity), 1 / 2f);
             splash.GetComponent<ParticleSystem>().startLifetime = lifetime;
-            Vector3 pos = new Vector3(xpositions[index], ypositions[index], 0);
-            Quaternion rot = Quaternion.LookRotation(new Vector3(xpositions[Mathf.FloorToInt(xpositions.Length / 2)], baseheight + 8, 0) - pos);
         }
     }
     public void SpawnWater (float Left, float Width, float Top, float Bottom) {
@@ -157,7 +148,7 @@ public class Evilwater : MonoBehaviour {
     void UpdateMeshez() {
         for (int i = 0; i < meshes.Length; i++) {
             Vector3[] verts = new Vector3[4];
-            verts[0] = new Vector3(xpositions[i], ypositions[i], 0); ;
+            verts[0] = new Vector3(xpositions[i], ypositions[i], 0);
             verts[1] = new Vector3(xpositions[i + 1], ypositions[i + 1], 0);
             verts[2] = new Vector3(xpositions[i], 341.3f, 0);
             verts[3] = new Vector3(xpositions[i + 1], 341.3f, 0);
@@ -184,8 +175,7 @@ public class Evilwater : MonoBehaviour {
         for (int i = 0; i < edgecount; i++) {
             meshes[i] = new Mesh();
             Vector3[] verts = new Vector3[4];
-            float Top = 34.85f;
-            verts[0] = new Vector3(xpositions[i], ypositions[i], 0); ;
+            verts[0] = new Vector3(xpositions[i], ypositions[i], 0);
             verts[1] = new Vector3(xpositions[i + 1], ypositions[i + 1], 0);
             verts[2] = new Vector3(xpositions[i], 341.3f, 0);
             verts[3] = new Vector3(xpositions[i + 1], 341.3f, 0);

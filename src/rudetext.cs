@@ -8,9 +8,7 @@ public class rudetext : MonoBehaviour {
 	public IEnumerator TypeText (string Chosenstring)
 	{
 		GetComponent<TextMesh>().text = string.Empty;
-		int count = 0;
 		foreach (char letter in Chosenstring.ToCharArray()) {
-			count++;
 			GetComponent<TextMesh>().text += letter;
 		
 			yield return new WaitForSeconds (.03f);
