@@ -23,7 +23,7 @@ public class Fairy : MonoBehaviour {
         effectiveposition = transform.position;
         cutscening = false;
         // Static handle that the dialogue scripts use to reach this instance.
-        fairy = gameObject.GetComponent<Fairy>();
+        fairy = this;
         right = true;
         counter = 0;
         count = 0;

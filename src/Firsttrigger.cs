@@ -72,7 +72,7 @@ public class Firsttrigger : MonoBehaviour {
             Crypttext.renderer.enabled = true;
         }
         else if (textsequence == 12) {
-            Fairy.fairy.GetComponent<Fairy>().start = false;
+            Fairy.fairy.start = false;
             Crypttext.renderer.enabled = false;
         }
     }

@@ -16,7 +16,7 @@ public class SpinningDeathLaser : MonoBehaviour {
             if (child.name != "0")
             {
 
-                child.GetComponent<LineRenderer>().SetPosition(0, child.transform.position);
+                child.GetComponent<LineRenderer>().SetPosition(0, child.position);
 
             }
 
@@ -52,7 +52,7 @@ public class SpinningDeathLaser : MonoBehaviour {
 			if (child.name != "0")
 			{
 
-				child.GetComponent<LineRenderer>().SetPosition(0, child.transform.position);
+				child.GetComponent<LineRenderer>().SetPosition(0, child.position);
 
                 // The beam points outward from the pivot through each child. Layer 9 is excluded
                 // from the 100-unit ray.

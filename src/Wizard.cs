@@ -140,7 +140,7 @@ public class Wizard : MonoBehaviour {
 					stage = 1;
 					// Starts the taunt sequence once; stage changes here so this runs only one
 					// time.
-					wiztext.GetComponent<Wiztext> ().Go (this.gameObject);
+					wiztext.Go (this.gameObject);
 				}
 			}
 		} else {

@@ -28,7 +28,7 @@ public class triggerwater : MonoBehaviour {
 		evilwater.GetComponent<Evilwater> ().Rise ();
 		// Ffs is checked after the 1 second delay, so a late FFS call still prevents stage 3.
 		if (!(FindObjectOfType (typeof(Wizard)) as Wizard).ffs) {
-			(FindObjectOfType (typeof(Wizard)) as Wizard).GetComponent<Wizard> ().stage = 3;
+			(FindObjectOfType (typeof(Wizard)) as Wizard).stage = 3;
 		}
 	}
 	void FixedUpdate () {
